@@ -14,7 +14,7 @@ using Object = UnityEngine.Object;
 public class PluginTests : IDisposable
 {
     GameObject plugin = Load();
-    RewardPanel panel = new();
+    RewardPanel panel;
     RewardWidget widget;
 
     public void Dispose() => Object.Destroy(this.plugin);
@@ -30,6 +30,7 @@ public class PluginTests : IDisposable
     GameRunController PlayCardReward(JadeBox[] jadeBoxes, params Card[] cards)
     {
         var run = Singleton<LBoL.Presentation.GameMaster>.Instance.CurrentGameRun = new(1, new(), jadeBoxes);
+        this.panel = new();
         this.widget = new GameObject().AddComponent<RewardWidget>();
         this.widget.StationReward = new() { Cards = new(cards) };
         this.panel._rewardWidgets.Add(this.widget);
@@ -42,7 +43,7 @@ public class PluginTests : IDisposable
     {
         var entity = LBoLEntitySideloader.EntityManager.Registry["UnknownRewardJadeBox"];
         Assert.Equal(typeof(UnknownRewardJadeBox), entity.LogicType);
-        Assert.Equal("Unknown Reward", entity.Name);
+        Assert.Equal(("UnknownRewardJadeBox", "Unknown Reward"), (entity.Config.Id, entity.Name));
         Assert.StartsWith("Card from reward", entity.Description);
         Assert.Equal(HideFlags.HideAndDontSave, this.plugin.hideFlags);
         Assert.False(API.Active);
@@ -83,7 +84,6 @@ public class PluginTests : IDisposable
         Assert.Single(this.panel.CardSelection);
 
         Object.Destroy(this.plugin);
-        this.panel.CardSelection = null;
         this.PlayCardReward([new UnknownRewardJadeBox()], NewCard(Rarity.Rare));
         Assert.Single(this.panel.CardSelection);
     }
