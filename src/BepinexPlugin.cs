@@ -18,7 +18,7 @@ namespace UnknownReward
         internal static ManualLogSource log;
         internal static TemplateSequenceTable sequenceTable = new TemplateSequenceTable(0);
         internal static IResourceSource embeddedSource = new EmbeddedSource(System.Reflection.Assembly.GetExecutingAssembly());
-        internal static DirectorySource directorySource = new DirectorySource("garlatia.unknownreward", "");
+        internal static DirectorySource directorySource = new DirectorySource(PInfo.GUID, "");
 
         private void Awake()
         {
