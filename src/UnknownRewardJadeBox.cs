@@ -38,8 +38,7 @@ namespace UnknownReward
 
         public override JadeBoxConfig MakeConfig()
         {
-            var config = this.DefaultConfig();
-            return config;
+            return this.DefaultConfig();
         }
     }
 
